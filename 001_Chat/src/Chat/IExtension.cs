@@ -1,0 +1,9 @@
+using System.Windows.Forms;
+
+namespace LanteRex
+{
+    public interface IExtension
+    {
+        ToolStripMenuItem GetMainMenuItem();
+    }
+}

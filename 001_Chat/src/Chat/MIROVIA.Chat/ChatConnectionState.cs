@@ -1,0 +1,10 @@
+namespace LanteRex
+{
+    public enum ChatConnectionState
+    {
+        Disconnected,
+        Connecting,
+        Reconnecting,
+        Connected
+    }
+}
