@@ -8,7 +8,8 @@ namespace GTFramework
 {
 	public class Settings
 	{
-		public static Settings Default { get; set; }
+		public static Settings Default { get; set; } = new Settings();
+		public string SettingsPath { get { return "GT_ChatSettings"; } }
 
 		public string Login { get; set; }
 		public ushort ID { get; set; }

@@ -104,7 +104,7 @@ namespace MIROVIA.Chat
             this.lSiteInfo.Name = "";
             this.lSiteInfo.Size = new Size(76, 17);
             this.lSiteInfo.TabIndex = 4;
-            this.lSiteInfo.Text = "";
+            this.lSiteInfo.Text = "Сайт:";
             // 
             // label4
             // 
@@ -113,7 +113,7 @@ namespace MIROVIA.Chat
             this.label4.Name = "";
             this.label4.Size = new Size(280, 45);
             this.label4.TabIndex = 5;
-            this.label4.Text = "";
+            this.label4.Text = "Клиент чата: комнаты, новости и таскер.";
             // 
             // AboutForm
             // 
@@ -131,7 +131,7 @@ namespace MIROVIA.Chat
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.Name = "";
-            this.Text = "";
+            this.Text = "О программе";
             this.Load += new EventHandler(this.AboutForm_Load);
             this.ResumeLayout(false);
             this.PerformLayout();

@@ -10,12 +10,10 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Timers;
 using System.Windows.Forms;
-using GTFramework.Extensions;
 using GTFramework.Helpers;
 using NLog;
 using MIROVIA.Chat;
 using MIROVIA.Chat.Controls;
-using MIROVIA.Chat.Controls.Chat;
 using MIROVIA.Chat.Controls.News;
 using MIROVIA.Chat.Properties;
 using MIROVIA.Chat.Service.Contracts;
@@ -30,7 +28,7 @@ namespace LanteRex
 
         #region Fields
 
-        [System.ComponentModel.Composition.Import(typeof(IExtension))]
+        [System.ComponentModel.Composition.Import(typeof(IExtension), AllowDefault = true)]
         private IExtension _adminExtension;
 
         /// <summary>
@@ -177,6 +175,10 @@ namespace LanteRex
             ChatSettings.Formater.Save();
 
             InitializeComponent();
+
+            _container = new System.ComponentModel.Composition.Hosting.CompositionContainer(
+                new System.ComponentModel.Composition.Hosting.DirectoryCatalog(AppDomain.CurrentDomain.BaseDirectory));
+            System.ComponentModel.Composition.AttributedModelServices.ComposeParts(_container, this);
             
             if(_adminExtension!=null)
                 tsmiMain.DropDownItems.Add(this._adminExtension.GetMainMenuItem());

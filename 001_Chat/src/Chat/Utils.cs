@@ -1,4 +1,4 @@
-namespace MIROVIA.Chat
+namespace LanteRex
 {
     using System;
     using System.Collections.Generic;

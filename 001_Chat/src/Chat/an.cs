@@ -1,12 +1,9 @@
 using System;
 using System.Windows.Forms;
-using LanteRex.Properties;
 using LanteRex;
 using System.ServiceModel;
 using MIROVIA.Chat.Service.Contracts;
-using LanteRex.Dialogs;
 using System.Media;
-using Logger = GTClasses.Logger;
 using System.Runtime.CompilerServices;
 
 internal class EntryPoint

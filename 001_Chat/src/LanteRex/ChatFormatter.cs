@@ -39,10 +39,10 @@ namespace LanteRex
         static ChatFormatter()
         {
 
-            rexexParser = new Regex(@"(https?://[^\s^\""]+)", RegexOptions.Multiline);
+            rexexParser = new Regex(@"(https?://[^\s^\""]+|tiker:[^\s^\""]+)", RegexOptions.Multiline);
             QuoteColor = Color.Yellow;
             ShowTime = true;
-            TimeFormat = " HH:mm";
+            TimeFormat = " {0:HH:mm}";
             TimeLag = DateTime.Now - DateTime.UtcNow;
             LoginFont = new Font("Arial", 10, FontStyle.Bold);
             TimeFont = new Font("Arial", 6f, FontStyle.Regular);
@@ -303,7 +303,7 @@ namespace LanteRex
                     }
                     else
                     {
-                        chat.InsertLink(m.Value, "http://" + m.Value + "", offset + (chat.TextLength - init_pos));
+                        chat.InsertLink(m.Value, (m.Value.StartsWith("tiker:") ? "" : "http://") + m.Value + "", offset + (chat.TextLength - init_pos));
                         prev_match += m.Value.Length;
                     }
 

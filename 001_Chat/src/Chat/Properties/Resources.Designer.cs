@@ -56,5 +56,53 @@ namespace MIROVIA.Chat.Properties {
                 return ResourceManager.GetString("Web", resourceCulture);
             }
         }
+        
+        internal static string AttentionStr {
+            get {
+                return ResourceManager.GetString("AttentionStr", resourceCulture);
+            }
+        }
+        
+        internal static string AvalonWndName {
+            get {
+                return ResourceManager.GetString("AvalonWndName", resourceCulture);
+            }
+        }
+        
+        internal static string AvalonWndName_OldCaption {
+            get {
+                return ResourceManager.GetString("AvalonWndName_OldCaption", resourceCulture);
+            }
+        }
+        
+        internal static string ChatRoomNameString {
+            get {
+                return ResourceManager.GetString("ChatRoomNameString", resourceCulture);
+            }
+        }
+        
+        internal static string LivenessTickerCaption {
+            get {
+                return ResourceManager.GetString("LivenessTickerCaption", resourceCulture);
+            }
+        }
+        
+        internal static string Str_CannotSetTiker {
+            get {
+                return ResourceManager.GetString("Str_CannotSetTiker", resourceCulture);
+            }
+        }
+        
+        internal static string StrHide_Connection {
+            get {
+                return ResourceManager.GetString("StrHide_Connection", resourceCulture);
+            }
+        }
+        
+        internal static string StrShow_Connection {
+            get {
+                return ResourceManager.GetString("StrShow_Connection", resourceCulture);
+            }
+        }
     }
 }

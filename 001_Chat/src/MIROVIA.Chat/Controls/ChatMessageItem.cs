@@ -33,7 +33,6 @@ namespace MIROVIA.Chat.Controls
                 lTime.Text = Formatter.GetTimeString(value);
                 pHeader.Height = Math.Max(lSender.Height, lTime.Height);
                 tbMessage.Clear();
-                tbMessage.Text = "A";
                 Formatter.insertText(tbMessage, value);
             }
         }

@@ -53,19 +53,19 @@ namespace MIROVIA.Chat.Controls
             // 
             this.MI_Remove.Name = "MI_Remove";
             this.MI_Remove.Size = new System.Drawing.Size(185, 22);
-            this.MI_Remove.Text = "";
+            this.MI_Remove.Text = "Удалить";
             // 
             // MI_Copy
             // 
             this.MI_Copy.Name = "MI_Copy";
             this.MI_Copy.Size = new System.Drawing.Size(185, 22);
-            this.MI_Copy.Text = "";
+            this.MI_Copy.Text = "Копировать (Ctrl+C)";
             // 
             // MI_Quote
             // 
             this.MI_Quote.Name = "MI_Quote";
             this.MI_Quote.Size = new System.Drawing.Size(185, 22);
-            this.MI_Quote.Text = "";
+            this.MI_Quote.Text = "Цитировать (Ctrl+Q)";
             // 
             // toolStripSeparator1
             // 
@@ -79,7 +79,7 @@ namespace MIROVIA.Chat.Controls
             this.MI_Autoscroll.CheckState = System.Windows.Forms.CheckState.Checked;
             this.MI_Autoscroll.Name = "MI_Autoscroll";
             this.MI_Autoscroll.Size = new System.Drawing.Size(185, 22);
-            this.MI_Autoscroll.Text = "";
+            this.MI_Autoscroll.Text = "Автопрокрутка";
             // 
             // ChatMessages
             // 

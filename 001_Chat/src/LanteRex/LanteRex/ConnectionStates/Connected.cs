@@ -1,7 +1,6 @@
 using System.Threading.Tasks;
 using MIROVIA.Chat.Controls;
 using MIROVIA.Chat.Properties;
-using MIROVIA.Chat.Utils;
 
 namespace LanteRex.States
 {

@@ -4,7 +4,6 @@ using System.ServiceModel;
 using System.Threading.Tasks;
 using MIROVIA.Chat.Controls;
 using MIROVIA.Chat.Service.Contracts;
-using MIROVIA.Chat.Utils;
 
 namespace LanteRex.States
 {

@@ -3,7 +3,6 @@ using System.ServiceModel;
 using MIROVIA.Chat.Controls;
 using MIROVIA.Chat.Properties;
 using MIROVIA.Chat.Service.Contracts;
-using MIROVIA.Chat.Utils;
 
 namespace LanteRex.States
 {

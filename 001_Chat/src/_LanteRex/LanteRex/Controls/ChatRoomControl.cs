@@ -195,7 +195,7 @@ namespace MIROVIA.Chat.Controls
                 }
                 else if (e.LinkText.Contains("tiker:"))
                 {
-                    var tiker = e.LinkText.Substring(0, e.LinkText.IndexOf(" ("));
+                    var tiker = e.LinkText.Substring(0, e.LinkText.IndexOf(" (")).Replace("tiker:", "");
                     this.processTikerLink(tiker);
                 }
             }
