@@ -366,11 +366,11 @@ namespace LanteRex
                  chat.Select(start_index, 1);
                  chat.SelectionFont= new Font(DefaultTextFont.FontFamily, DefaultTextFont.Size, FontStyle.Italic);
 
-                 chat.Select(end_index + 1, 1);
+                 chat.Select(end_index, 1);
                  chat.SelectedText = " ";
              
 
-                  chat.Select(end_index + 1, 1);
+                  chat.Select(end_index, 1);
 
                   chat.SelectionFont = new Font(DefaultTextFont.FontFamily, DefaultTextFont.Size, FontStyle.Italic);
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.ServiceModel;
 using System.Threading;
+using System.Threading.Tasks;
 using MIROVIA.Chat.Service.Contracts;
 
 namespace LanteRex
@@ -21,6 +22,12 @@ namespace LanteRex
         ///     Как часто спрашивать сервер об изменениях комнат, мс
         /// </summary>
         private const int PollInterval = 500;
+
+        /// <summary>
+        ///     Поток окна, создавшего клиента: туда приходят события записей комнат.
+        ///     Под Mono у ещё не показанного элемента InvokeRequired ложно, и сам он вызов не перенесёт.
+        /// </summary>
+        private readonly SynchronizationContext _context = SynchronizationContext.Current;
 
         private readonly object _sync = new object();
         private readonly List<GTAChatRoom> _rooms = new List<GTAChatRoom>();
@@ -125,7 +132,7 @@ namespace LanteRex
                 _poller = null;
                 try
                 {
-                    CurrentCommunicator.Logoff(Session);
+                    Request(c => c.Logoff(Session));
                 }
                 catch (Exception)
                 {
@@ -144,7 +151,30 @@ namespace LanteRex
 
         public ChatNewsContainer GetNews(string tiker)
         {
-            return new ChatNewsContainer { Tiker = tiker, Headlines = CurrentCommunicator.GetNews(tiker) };
+            return new ChatNewsContainer { Tiker = tiker, Headlines = Request(c => c.GetNews(tiker)) };
+        }
+
+        /// <summary>
+        ///     Обращается к серверу из пула потоков: под Mono ответ на вызов с потока окна не доходит
+        /// </summary>
+        internal T Request<T>(Func<IChatService, T> request)
+        {
+            var communicator = CurrentCommunicator;
+            return Task.Run(() => request(communicator)).GetAwaiter().GetResult();
+        }
+
+        internal void Request(Action<IChatService> request)
+        {
+            var communicator = CurrentCommunicator;
+            Task.Run(() => request(communicator)).GetAwaiter().GetResult();
+        }
+
+        internal void Raise(Action raise)
+        {
+            if (_context == null)
+                raise();
+            else
+                _context.Post(state => raise(), null);
         }
 
         /// <summary>

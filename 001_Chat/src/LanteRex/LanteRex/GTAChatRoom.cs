@@ -45,12 +45,12 @@ namespace LanteRex
 
         public void SendFormatedMsg(string text)
         {
-            _client.CurrentCommunicator.Send(_client.Session, RoomName, text);
+            _client.Request(c => c.Send(_client.Session, RoomName, text));
         }
 
         public void RequestRemoveMsg(Guid uid)
         {
-            _client.CurrentCommunicator.Remove(_client.Session, RoomName, uid);
+            _client.Request(c => c.Remove(_client.Session, RoomName, uid));
         }
 
         /// <summary>
@@ -58,7 +58,7 @@ namespace LanteRex
         /// </summary>
         public void Synchronize(DateTime since, DateTime? to, int max)
         {
-            Add(_client.CurrentCommunicator.GetRecords(_client.Session, RoomName, since, to, max));
+            Add(_client.Request(c => c.GetRecords(_client.Session, RoomName, since, to, max)));
         }
 
         internal void Add(IEnumerable<GTAChatRecord> records)
@@ -75,8 +75,9 @@ namespace LanteRex
                     added.Add(record);
                 }
             }
-            if (added.Count > 0 && RecordsAdded != null)
-                RecordsAdded(this, added.ToArray());
+            var handler = RecordsAdded;
+            if (added.Count > 0 && handler != null)
+                _client.Raise(() => handler(this, added.ToArray()));
         }
 
         internal void Remove(Guid uid)
@@ -89,8 +90,9 @@ namespace LanteRex
                 Records.Remove(uid);
                 _sorted.Remove(record);
             }
-            if (RecordRemoved != null)
-                RecordRemoved(this, record);
+            var handler = RecordRemoved;
+            if (handler != null)
+                _client.Raise(() => handler(this, record));
         }
     }
 }

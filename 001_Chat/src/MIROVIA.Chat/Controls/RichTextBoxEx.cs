@@ -12,14 +12,22 @@ namespace MIROVIA.Chat.Controls
     /// </summary>
     public class RichTextBoxEx : RichTextBox
     {
-        /// <summary>
-        ///     Вставленные ссылки: начало, длина и LinkText вида "текст (адрес)"
-        /// </summary>
-        private readonly List<Tuple<int, int, string>> _links = new List<Tuple<int, int, string>>();
+        private class Link
+        {
+            public int Start;
+            public int Length;
+            public string LinkText;
+            public Font TextFont;
+            public Color TextColor;
+        }
+
+        private readonly List<Link> _links = new List<Link>();
 
         public RichTextBoxEx()
         {
             DetectUrls = false;
+            // Mono keeps the formatting only of text set after the handle exists
+            CreateHandle();
         }
 
         /// <summary>
@@ -28,16 +36,33 @@ namespace MIROVIA.Chat.Controls
         public void InsertLink(string text, string hyperlink, int position)
         {
             Select(position, 0);
-            var font = SelectionFont ?? Font;
-            var color = SelectionColor;
-            SelectedText = text;
+            var link = new Link { Start = position, Length = text.Length, LinkText = text + " (" + hyperlink + ")", TextFont = SelectionFont ?? Font, TextColor = SelectionColor };
+            base.SelectedText = text;
             Select(position, text.Length);
             SelectionColor = Color.Blue;
-            SelectionFont = new Font(font, font.Style | FontStyle.Underline);
+            SelectionFont = new Font(link.TextFont, link.TextFont.Style | FontStyle.Underline);
             Select(position + text.Length, 0);
-            SelectionColor = color;
-            SelectionFont = font;
-            _links.Add(Tuple.Create(position, text.Length, text + " (" + hyperlink + ")"));
+            _links.Add(link);
+        }
+
+        /// <summary>
+        ///     Текст, вставленный сразу за ссылкой, получает оформление, что было до ссылки
+        /// </summary>
+        public override string SelectedText
+        {
+            get { return base.SelectedText; }
+            set
+            {
+                var start = SelectionStart;
+                base.SelectedText = value;
+                var link = _links.FirstOrDefault(l => l.Start + l.Length == start);
+                if (link == null || string.IsNullOrEmpty(value))
+                    return;
+                Select(start, value.Length);
+                SelectionFont = link.TextFont;
+                SelectionColor = link.TextColor;
+                Select(start + value.Length, 0);
+            }
         }
 
         protected override void OnTextChanged(EventArgs e)
@@ -51,9 +76,9 @@ namespace MIROVIA.Chat.Controls
         {
             base.OnMouseClick(e);
             var index = GetCharIndexFromPosition(e.Location);
-            var link = _links.FirstOrDefault(l => index >= l.Item1 && index < l.Item1 + l.Item2);
+            var link = _links.FirstOrDefault(l => index >= l.Start && index < l.Start + l.Length);
             if (link != null)
-                OnLinkClicked(new LinkClickedEventArgs(link.Item3));
+                OnLinkClicked(new LinkClickedEventArgs(link.LinkText));
         }
     }
 }

@@ -9,6 +9,6 @@ namespace MIROVIA.Chat.Properties
         public const string Disconnect = "Отключить";
         public const string Connected = "Подключен";
         public const string Disconnected = "Не подключен";
-        public const string DueTo = "Ошибка. ";
+        public const string DueTo = "(!) ";
     }
 }
