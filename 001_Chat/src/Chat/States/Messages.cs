@@ -6,7 +6,7 @@ namespace MIROVIA.Chat
     internal static class Messages
     {
         public const string ReconnectingButtonText = "Отменить переподключение ";
-        public const string ReconnectingLabelText = "Переподключение через ";
+        public const string ReconnectingLabelText = "Повтор через ";
         public const string FailedReconnectionNotificationTitle = "Не удалось переподключиться к чату";
     }
 }

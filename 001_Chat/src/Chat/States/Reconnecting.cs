@@ -93,6 +93,8 @@ namespace LanteRex.States
 
         protected void CompleteRecconection(Task t)
         {
+            if (_cs.IsCancellationRequested)
+                return;
             var ex = t.Exception;
             if (ConnectingError == null)
                 MainForm.MainFormInstance.CurrentState = new Connected();

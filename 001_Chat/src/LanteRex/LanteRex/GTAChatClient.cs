@@ -24,10 +24,11 @@ namespace LanteRex
         private const int PollInterval = 500;
 
         /// <summary>
-        ///     Поток окна, создавшего клиента: туда приходят события записей комнат.
+        ///     Поток окна, создавшего клиента: там меняются записи комнат и приходят их события.
         ///     Под Mono у ещё не показанного элемента InvokeRequired ложно, и сам он вызов не перенесёт.
         /// </summary>
         private readonly SynchronizationContext _context = SynchronizationContext.Current;
+        private readonly Thread _thread = Thread.CurrentThread;
 
         private readonly object _sync = new object();
         private readonly List<GTAChatRoom> _rooms = new List<GTAChatRoom>();
@@ -169,12 +170,12 @@ namespace LanteRex
             Task.Run(() => request(communicator)).GetAwaiter().GetResult();
         }
 
-        internal void Raise(Action raise)
+        internal void Dispatch(Action action)
         {
-            if (_context == null)
-                raise();
+            if (_context == null || Thread.CurrentThread == _thread)
+                action();
             else
-                _context.Post(state => raise(), null);
+                _context.Post(state => action(), null);
         }
 
         /// <summary>

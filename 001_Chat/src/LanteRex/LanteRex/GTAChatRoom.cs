@@ -63,6 +63,16 @@ namespace LanteRex
 
         internal void Add(IEnumerable<GTAChatRecord> records)
         {
+            _client.Dispatch(() => add(records));
+        }
+
+        internal void Remove(Guid uid)
+        {
+            _client.Dispatch(() => remove(uid));
+        }
+
+        private void add(IEnumerable<GTAChatRecord> records)
+        {
             var added = new List<GTAChatRecord>();
             lock (Records)
             {
@@ -75,12 +85,11 @@ namespace LanteRex
                     added.Add(record);
                 }
             }
-            var handler = RecordsAdded;
-            if (added.Count > 0 && handler != null)
-                _client.Raise(() => handler(this, added.ToArray()));
+            if (added.Count > 0 && RecordsAdded != null)
+                RecordsAdded(this, added.ToArray());
         }
 
-        internal void Remove(Guid uid)
+        private void remove(Guid uid)
         {
             GTAChatRecord record;
             lock (Records)
@@ -90,9 +99,8 @@ namespace LanteRex
                 Records.Remove(uid);
                 _sorted.Remove(record);
             }
-            var handler = RecordRemoved;
-            if (handler != null)
-                _client.Raise(() => handler(this, record));
+            if (RecordRemoved != null)
+                RecordRemoved(this, record);
         }
     }
 }

@@ -47,10 +47,10 @@ namespace MIROVIA.Chat.Controls
             set
             {
                 _formatter = value;
-                if (Message != null)
-                    Message = Message;
                 if (value != null)
                     tbMessage.Font = LanteRex.ChatFormatter.DefaultTextFont;
+                if (Message != null)
+                    Message = Message;
             }
         }
 

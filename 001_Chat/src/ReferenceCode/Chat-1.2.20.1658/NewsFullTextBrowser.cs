@@ -11,7 +11,7 @@ namespace MIROVIA.Chat.Controls.News
 	public class NewsFullTextBrowser :
 		UserControl
 	{
-		private readonly RichTextBox _text = new RichTextBox { Dock = DockStyle.Fill, ReadOnly = true };
+		private readonly RichTextBoxEx _text = new RichTextBoxEx { Dock = DockStyle.Fill, ReadOnly = true };
 		private ChatNewsHeadline _newsHeadline;
 
 		public NewsFullTextBrowser()
