@@ -177,7 +177,7 @@ namespace LanteRex
             InitializeComponent();
 
             _container = new System.ComponentModel.Composition.Hosting.CompositionContainer(
-                new System.ComponentModel.Composition.Hosting.DirectoryCatalog(AppDomain.CurrentDomain.BaseDirectory));
+                new System.ComponentModel.Composition.Hosting.DirectoryCatalog(System.IO.Path.GetDirectoryName(typeof(MainForm).Assembly.Location)));
             System.ComponentModel.Composition.AttributedModelServices.ComposeParts(_container, this);
             
             if(_adminExtension!=null)

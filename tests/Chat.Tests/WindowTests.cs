@@ -1,0 +1,208 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using GTFramework;
+using LanteRex;
+using LanteRex.States;
+using MIROVIA.Chat.Controls;
+using Xunit;
+
+public class WindowTests
+{
+    internal static ChatRoomControl RoomControl(MainForm form, string room)
+    {
+        return MainForm.Rooms.Single(r => r.Key.RoomName == room).Value;
+    }
+
+    internal static void Connected(ChatWindow window, string login, string password)
+    {
+        window.LogOn(login, password);
+        Ui.Until(() => window.Form.CurrentState is Connected && window.Form.tcRooms.TabPages.Count == 2);
+    }
+
+    [Fact]
+    public void StartReadsTheSettingsFileAndShowsTheMainWindowWithTheAdminExtension()
+    {
+        using (var server = new ServerHost())
+        using (var window = new ChatWindow(server, s => s.Login = "alice"))
+        {
+            Settings.Default = new Settings();
+            Ui.Call(typeof(LanteRex.Program), "loadSettings");
+            Assert.Equal(server.Address, ((GT_ChatSettings)Settings.Default).CurrentAddress);
+
+            Assert.Equal("Чат", window.Form.Text);
+            var menu = window.Form.MainMenuStrip.Items.Cast<ToolStripItem>().Select(i => i.Text);
+            Assert.Equal(new[] { "Главное", "О программе" }, menu);
+            var main = (ToolStripMenuItem)window.Form.MainMenuStrip.Items[0];
+            Assert.Equal("Показать панель подключения", main.DropDownItems[0].Text);
+            Assert.Contains(main.DropDownItems.OfType<ToolStripSeparator>(), s => !s.IsDisposed);
+            Assert.Equal("Администрирование: комнаты", main.DropDownItems.Cast<ToolStripItem>().Last().Text);
+            Assert.Equal("alice", Ui.Field<TextBox>(window.Form, "tbLogin").Text);
+        }
+    }
+
+    [Fact]
+    public void LogOnShowsTheServerRoomsAsTabsAndLogOffRemovesThem()
+    {
+        using (var server = new ServerHost())
+        using (var window = new ChatWindow(server))
+        {
+            Connected(window, "alice", "alice1");
+            Assert.Equal(new[] { "Общая", "Трейдеры" }, window.Form.tcRooms.TabPages.Cast<TabPage>().Select(p => p.Text));
+            Assert.Equal("Подключен", window.Form.CurrentState.LabelText);
+
+            Ui.Field<Button>(window.Form, "bConnect").PerformClick();
+            Ui.Until(() => window.Form.CurrentState is Disconnected && window.Form.tcRooms.TabPages.Count == 0);
+        }
+    }
+
+    [Fact]
+    public void AWrongPasswordShowsTheServersReasonInTheStatusTooltip()
+    {
+        using (var server = new ServerHost())
+        using (var window = new ChatWindow(server))
+        {
+            window.LogOn("alice", "wrong");
+            var label = Ui.Field<Label>(window.Form, "lInfo");
+            Ui.Until(() => Ui.Field<ToolTip>(window.Form, "ttInfo").GetToolTip(label) == "Неверный пароль");
+            Assert.Equal("(!) Не подключен", label.Text);
+        }
+    }
+
+    [Fact]
+    public void ALostServerStartsACountdownAndTheClientReconnectsByItself()
+    {
+        typeof(Reconnecting).GetField("s_delta", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
+            .SetValue(null, TimeSpan.FromSeconds(3));
+        using (var server = new ServerHost())
+        using (var window = new ChatWindow(server))
+        {
+            Connected(window, "alice", "alice1");
+            server.Stop();
+            Ui.Until(() => window.Form.CurrentState is Reconnecting && window.Form.tcRooms.TabPages.Count == 0);
+            Assert.StartsWith("Повтор через ", window.Form.CurrentState.LabelText);
+            server.Start();
+            Ui.Until(() => window.Form.CurrentState is Connected && window.Form.tcRooms.TabPages.Count == 2, 30);
+
+            server.Stop();
+            Ui.Until(() => window.Form.CurrentState is Reconnecting);
+            Ui.Field<Button>(window.Form, "bConnect").PerformClick();
+            Assert.IsType<Disconnected>(window.Form.CurrentState);
+            server.Start();
+            var waited = DateTime.Now.AddSeconds(5);
+            Ui.Until(() => DateTime.Now > waited);
+            Assert.IsType<Disconnected>(window.Form.CurrentState);
+        }
+    }
+
+    [Fact]
+    public void AutoConnectLogsOnAtStart()
+    {
+        using (var server = new ServerHost())
+        using (var window = new ChatWindow(server, s => { s.AutoConnect = true; s.Login = "bob"; s.Password = "bob1"; }))
+        {
+            Assert.True(Ui.Field<ToolStripMenuItem>(window.Form, "tsmiAutoConnect").Checked);
+            Ui.Until(() => window.Form.CurrentState is Connected && window.Form.tcRooms.TabPages.Count == 2);
+        }
+    }
+
+    [Fact]
+    public void ClosingKeepsLoginPasswordWindowsAndAddressesAndTheNextStartRestoresADetachedRoom()
+    {
+        using (var server = new ServerHost())
+        {
+            string folder;
+            using (var window = new ChatWindow(server))
+            {
+                folder = window.Folder;
+                Connected(window, "alice", "alice1");
+                var menu = Ui.Field<ContextMenuStrip>(window.Form, "cmsRoomsMenu");
+                menu.Tag = window.Form.tcRooms.TabPages[1];
+                Ui.Field<ToolStripMenuItem>(window.Form, "открепитьКомнатуToolStripMenuItem").PerformClick();
+                var detached = Application.OpenForms.OfType<SimpleForm>().Single();
+                Assert.Equal("Трейдеры - Чат", detached.Text);
+                Assert.Single(window.Form.tcRooms.TabPages);
+                detached.Location = new System.Drawing.Point(300, 200);
+                MainForm.ChatClient.BackupServers = new[] { "http://localhost:2/Chat" };
+                window.Dispose();
+                detached.Dispose();
+            }
+            var file = File.ReadAllText(Path.Combine(folder, "GT_ChatSettings"));
+            Assert.DoesNotContain("alice1", file);
+            var saved = GT_ChatSettings.LoadChatSettings(Path.Combine(folder, "GT_ChatSettings"));
+            Assert.Equal("alice", saved.Login);
+            Assert.Equal("alice1", saved.Password);
+            Assert.Equal(server.Address, saved.CurrentAddress);
+            Assert.Equal(new[] { "http://localhost:2/Chat" }, saved.BackupServers);
+            Assert.Equal(new[] { "Трейдеры", "<NEWS>" }, saved.Rooms.Select(r => r.RoomName));
+            Assert.True(saved.MainFormSize.Width > 0);
+
+            Environment.CurrentDirectory = folder;
+            var form = new MainForm();
+            try
+            {
+                form.Show();
+                form.CurrentState.Execute();
+                Ui.Until(() => Application.OpenForms.OfType<SimpleForm>().Any(f => f.Text == "Трейдеры - Чат") && form.tcRooms.TabPages.Count == 1);
+                var restored = Application.OpenForms.OfType<SimpleForm>().Single();
+                Assert.Equal(new System.Drawing.Point(300, 200), restored.Location);
+                restored.Close();
+                Assert.Equal(2, form.tcRooms.TabPages.Count);
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
+    }
+
+    [Fact]
+    public void FlashingWhileInTheBackgroundCallsFlashWindowEx()
+    {
+        using (var server = new ServerHost())
+        using (var window = new ChatWindow(server))
+        {
+            Connected(window, "alice", "alice1");
+            Ui.Field<ToolStripMenuItem>(window.Form, "tsmiFlashing").PerformClick();
+            Assert.True(MainForm.EnableFlashing && MainForm.ChatSettings.Flashing);
+            var bob = server.Client("bob", "bob1");
+            GTAChatRoom bobRoom = null;
+            bob.RoomAdded += r => bobRoom = bobRoom ?? r;
+            bob.Connect();
+            var room = RoomControl(window.Form, "Общая").Room;
+            var errors = NativeErrors.Capture(() =>
+            {
+                bobRoom.SendFormatedMsg("wake up");
+                Ui.Until(() => room.Records.Count == 1);
+            });
+            Assert.Contains("FlashWindowEx(hwnd=", errors);
+            Assert.Contains("flags=7", errors);
+            Assert.Contains("flags=0", NativeErrors.Capture(() => Ui.Call(window.Form, "OnActivated", EventArgs.Empty)));
+            bob.SafeDisconnect();
+        }
+    }
+
+    [Fact]
+    public void TheTaskerLinksTheWindowUnderThePointSendsItTickersAndUnlinksIt()
+    {
+        using (var server = new ServerHost())
+        using (var window = new ChatWindow(server))
+        {
+            var errors = NativeErrors.Capture(() =>
+                Ui.Call(window.Form, "lTlink_MouseUp", window.Form, new MouseEventArgs(MouseButtons.Left, 1, 700, 500, 0)));
+            Assert.Contains("WindowFromPoint(", errors);
+            var menu = Ui.Field<ContextMenuStrip>(window.Form, "cmsLinkedWindows");
+            Ui.Call(window.Form, "cmsLinkedWindows_Opening", menu, new System.ComponentModel.CancelEventArgs());
+            Assert.Single(menu.Items);
+
+            errors = NativeErrors.Capture(() => MainForm.SetTiker("AB"));
+            Assert.Equal(new[] { "65", "66", "13" }, errors.Split('\n').Where(l => l.Contains("PostMessage")).Select(l => l.Split(',')[2].Trim()));
+
+            Ui.Call(window.Form, "CMS_LinkedWindows_ItemClicked", menu, new ToolStripItemClickedEventArgs(menu.Items[0]));
+            Ui.Call(window.Form, "cmsLinkedWindows_Opening", menu, new System.ComponentModel.CancelEventArgs());
+            Assert.Empty(menu.Items);
+            Assert.DoesNotContain("PostMessage", NativeErrors.Capture(() => MainForm.SetTiker("AB")));
+        }
+    }
+}
