@@ -106,6 +106,15 @@ public static class Ui
         }
     }
 
+    /// <summary>
+    ///     Clicks the box where the text stands
+    /// </summary>
+    public static void ClickText(RichTextBox box, string text)
+    {
+        var point = box.GetPositionFromCharIndex(box.Text.IndexOf(text) + 1);
+        Call(box, "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1, point.X + 1, point.Y + 2, 0));
+    }
+
     public static T Field<T>(object owner, string name)
     {
         return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);

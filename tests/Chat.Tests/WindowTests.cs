@@ -167,9 +167,7 @@ public class WindowTests
             Ui.Field<ToolStripMenuItem>(window.Form, "tsmiFlashing").PerformClick();
             Assert.True(MainForm.EnableFlashing && MainForm.ChatSettings.Flashing);
             var bob = server.Client("bob", "bob1");
-            GTAChatRoom bobRoom = null;
-            bob.RoomAdded += r => bobRoom = bobRoom ?? r;
-            bob.Connect();
+            var bobRoom = BobInGeneral(bob);
             var room = RoomControl(window.Form, "Общая").Room;
             var errors = NativeErrors.Capture(() =>
             {
@@ -204,5 +202,136 @@ public class WindowTests
             Assert.Empty(menu.Items);
             Assert.DoesNotContain("PostMessage", NativeErrors.Capture(() => MainForm.SetTiker("AB")));
         }
+    }
+
+    private static GTAChatRoom BobInGeneral(GTAChatClient bob)
+    {
+        GTAChatRoom room = null;
+        bob.RoomAdded += r => room = room ?? r;
+        bob.Connect();
+        return room;
+    }
+
+    [Fact]
+    public void OnlyOwnMessagesCanBeRemovedOutsideAdminModeAndARemovalLeavesTheRoom()
+    {
+        using (var server = new ServerHost())
+        using (var window = new ChatWindow(server))
+        {
+            Connected(window, "alice", "alice1");
+            var bob = server.Client("bob", "bob1");
+            BobInGeneral(bob).SendFormatedMsg("from bob");
+            var control = RoomControl(window.Form, "Общая");
+            control.Room.SendFormatedMsg("from alice");
+            Ui.Until(() => control.cmMessages.Controls.OfType<ChatMessageItem>().Count() == 2);
+            var items = control.cmMessages.Controls.OfType<ChatMessageItem>().ToDictionary(i => i.Message.Text);
+            var menu = control.cmMessages.CMS_Operating;
+            var remove = Ui.Field<ToolStripMenuItem>(control.cmMessages, "MI_Remove");
+            Func<string, bool> removable = text =>
+            {
+                menu.Tag = items[text];
+                Ui.Call(control.cmMessages, "CMS_Operating_Opening", menu, new System.ComponentModel.CancelEventArgs());
+                return remove.Enabled;
+            };
+            Assert.True(removable("from alice"));
+            Assert.False(removable("from bob"));
+            Ui.Field<ToolStripMenuItem>(window.Form, "tsmiAdminMode").PerformClick();
+            Assert.True(removable("from bob"));
+            Ui.Field<ToolStripMenuItem>(window.Form, "tsmiAdminMode").PerformClick();
+
+            removable("from alice");
+            remove.PerformClick();
+            Ui.Until(() => control.cmMessages.Controls.OfType<ChatMessageItem>().Select(i => i.Message.Text).SequenceEqual(new[] { "from bob" }));
+            bob.SafeDisconnect();
+        }
+    }
+
+    [Fact]
+    public void ATickerLinkShowsItsNewsAndAHeadlineOpensItsFullText()
+    {
+        using (var server = new ServerHost())
+        using (var window = new ChatWindow(server))
+        {
+            Connected(window, "alice", "alice1");
+            Ui.Field<ToolStripMenuItem>(window.Form, "новостиToolStripMenuItem").PerformClick();
+            var news = MainForm.NewsFormInstance;
+            Assert.True(news.Visible);
+            var control = RoomControl(window.Form, "Общая");
+            control.Room.SendFormatedMsg("tiker:ABC (click here to post quote)");
+            Ui.Until(() => control.cmMessages.Controls.OfType<ChatMessageItem>().Any());
+
+            Ui.ClickText(control.cmMessages.Controls.OfType<ChatMessageItem>().Single().tbMessage, "tiker:ABC");
+            Assert.Equal("ABC", Ui.Field<TikerLinkPanel>(control, "tikerLinkPanel1").Tiker);
+            Assert.Equal("ABC News...", news.Text);
+            var list = (ListView)Ui.Field<MIROVIA.Chat.Controls.News.ChatNewsList>(news, "chatNewsList1").Controls[0];
+            Assert.Equal("ABC raises its dividend", list.Items.Cast<ListViewItem>().Single().SubItems[1].Text);
+
+            list.Items[0].Selected = true;
+            Ui.Call(list, "OnItemActivate", EventArgs.Empty);
+            var full = Application.OpenForms.OfType<MIROVIA.Chat.Controls.News.NewsFullTextForm>().Single();
+            Assert.Equal("ABC raises its dividend", full.Headline.Title);
+            Assert.Contains("The board raised the dividend.", full.Controls[0].Controls[0].Text);
+            full.Close();
+
+            news.News = MainForm.ChatClient.GetNews("QQQ");
+            Assert.Equal("QQQ News...", news.Text);
+            Assert.Empty(list.Items);
+            news.Hide();
+        }
+    }
+
+    [Fact]
+    public void AboutShowsTheClientVersion()
+    {
+        using (var server = new ServerHost())
+        using (var window = new ChatWindow(server))
+        using (var about = new MIROVIA.Chat.AboutForm())
+        {
+            about.Show();
+            Assert.Equal("О программе", about.Text);
+            Assert.Equal("Чат", Ui.Field<Label>(about, "lChatInfo").Text);
+            Assert.Equal(typeof(MainForm).Assembly.GetName().Version.ToString(), Ui.Field<Label>(about, "label2").Text);
+        }
+    }
+
+    [Fact]
+    public void TheSettingsDialogAppliesTheTimeFormatToOpenRooms()
+    {
+        var format = ChatFormatter.TimeFormat;
+        using (var server = new ServerHost())
+        using (var window = new ChatWindow(server))
+        using (var dialog = new SettingsForm())
+        {
+            Connected(window, "alice", "alice1");
+            var control = RoomControl(window.Form, "Общая");
+            control.Room.SendFormatedMsg("see http://example.com/a");
+            Ui.Until(() => control.cmMessages.Controls.OfType<ChatMessageItem>().Any());
+            dialog.Show();
+            Assert.Same(MainForm.ChatSettings.Formater, Ui.Field<PropertyGrid>(dialog, "propertyGrid1").SelectedObject);
+
+            MainForm.ChatSettings.Formater.TimeFormat = "[{0:HH:mm:ss}]";
+            Ui.Field<Button>(dialog, "button1").PerformClick();
+            var item = control.cmMessages.Controls.OfType<ChatMessageItem>().Single();
+            Assert.Matches(@"^\[\d\d:\d\d:\d\d\]$", Ui.Field<Label>(item, "lTime").Text);
+            item.tbMessage.Select(item.tbMessage.Text.IndexOf("example"), 1);
+            Assert.Equal(System.Drawing.Color.Blue.ToArgb(), item.tbMessage.SelectionColor.ToArgb());
+            MainForm.ChatSettings.Formater.TimeFormat = format;
+            MainForm.ChatSettings.Formater.Save();
+        }
+    }
+
+    [Fact]
+    public void AnUpdateFileNamedAsANewerVersionStartsThePatchCommand()
+    {
+        var folder = Ui.NewFolder();
+        var repository = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(MainForm).Assembly.Location), "..", "..", ".."));
+        Environment.SetEnvironmentVariable("PATH", Path.Combine(repository, "stubs", "cmd") + ":" + Environment.GetEnvironmentVariable("PATH"));
+        Settings.Default = new Settings { UpdateFile = Path.Combine(folder, "99.0.0.0.zip") };
+        Assert.False((bool)Ui.Call(typeof(LanteRex.Program), "update"));
+        File.WriteAllText(Settings.Default.UpdateFile, "");
+        Assert.True((bool)Ui.Call(typeof(LanteRex.Program), "update"));
+        Settings.Default.UpdateFile = Path.Combine(folder, "0.1.zip");
+        File.WriteAllText(Settings.Default.UpdateFile, "");
+        Assert.False((bool)Ui.Call(typeof(LanteRex.Program), "update"));
     }
 }

@@ -73,8 +73,8 @@ namespace LanteRex
                 CurrentCommunicator = _factory.CreateChannel();
                 try
                 {
-                    Session = CurrentCommunicator.Logon(Login, Password);
-                    foreach (var name in CurrentCommunicator.GetRooms(Session))
+                    Session = Request(c => c.Logon(Login, Password));
+                    foreach (var name in Request(c => c.GetRooms(Session)))
                     {
                         var room = new GTAChatRoom(this, name);
                         _rooms.Add(room);
