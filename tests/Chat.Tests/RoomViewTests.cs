@@ -157,7 +157,7 @@ public class RoomViewTests
     }
 
     [Fact]
-    public void QuotingAndClickingASenderAddressThemInTheMessageBox()
+    public void QuotingCopyingAndClickingASenderTakeTheMessageWithoutItsLinks()
     {
         var room = new GTAChatRoom(Ui.NewClient(), "room");
         room.Add(new[] { Record(1, "bob", "read http://example.com/a now") });
@@ -172,6 +172,10 @@ public class RoomViewTests
             control.tbMessage.Text = "";
             Ui.Call(item, "TBMessage_KeyDown", item.tbMessage, new KeyEventArgs(Keys.Control | Keys.Q));
             Assert.Equal(">read [...] now\n", control.tbMessage.Text);
+
+            Clipboard.Clear();
+            Ui.Call(item, "TBMessage_KeyDown", item.tbMessage, new KeyEventArgs(Keys.Control | Keys.C));
+            Ui.Until(() => Clipboard.GetText() == "read [...] now", 5);
         }
     }
 }
