@@ -14,14 +14,6 @@ public class ClientTests
         return rooms.Single(r => r.RoomName == name);
     }
 
-    private static List<GTAChatRoom> Connect(GTAChatClient client)
-    {
-        var rooms = new List<GTAChatRoom>();
-        client.RoomAdded += rooms.Add;
-        client.Connect();
-        return rooms;
-    }
-
     [Fact]
     public void ConnectOpensTheServerRoomsAndDisconnectClosesThem()
     {
@@ -33,7 +25,7 @@ public class ClientTests
             client.ConnectionStateChanged += states.Add;
             client.RoomRemoved += removed.Add;
 
-            var rooms = Connect(client);
+            var rooms = ServerHost.Connect(client);
             Assert.True(client.Connected);
             Assert.Equal(new[] { "Общая", "Трейдеры" }, rooms.Select(r => r.RoomName));
 
@@ -64,8 +56,8 @@ public class ClientTests
         {
             var alice = server.Client("alice", "alice1");
             var bob = server.Client("bob", "bob1");
-            var aliceRoom = Room(Connect(alice), "Общая");
-            var bobRoom = Room(Connect(bob), "Общая");
+            var aliceRoom = Room(ServerHost.Connect(alice), "Общая");
+            var bobRoom = Room(ServerHost.Connect(bob), "Общая");
             var removed = new List<GTAChatRecord>();
             bobRoom.RecordRemoved += (room, record) => removed.Add(record);
 
@@ -92,13 +84,13 @@ public class ClientTests
         using (var server = new ServerHost())
         {
             var writer = server.Client("alice", "alice1");
-            var room = Room(Connect(writer), "Трейдеры");
+            var room = Room(ServerHost.Connect(writer), "Трейдеры");
             for (var i = 0; i < 25; i++)
                 room.SendFormatedMsg("m" + i);
             writer.SafeDisconnect();
 
             var reader = server.Client("bob", "bob1");
-            var readerRoom = Room(Connect(reader), "Трейдеры");
+            var readerRoom = Room(ServerHost.Connect(reader), "Трейдеры");
             Assert.Equal(Enumerable.Range(5, 20).Select(i => "m" + i), readerRoom.SortedRecords.Select(r => r.Text));
 
             var added = new List<GTAChatRecord>();

@@ -124,9 +124,7 @@ public class RoomViewTests
         {
             MainForm.ChatSettings = new GT_ChatSettings();
             var client = server.Client("alice", "alice1");
-            GTAChatRoom room = null;
-            client.RoomAdded += r => room = room ?? r;
-            client.Connect();
+            var room = ServerHost.Connect(client)[0];
             var control = new ChatRoomControl();
             using (Show(control))
             {

@@ -1,5 +1,6 @@
 extern alias server;
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -51,6 +52,17 @@ public sealed class ServerHost : IDisposable
     public void Dispose()
     {
         Stop();
+    }
+
+    /// <summary>
+    ///     Connects the client and gives the rooms it opened, in the server's order
+    /// </summary>
+    public static List<GTAChatRoom> Connect(GTAChatClient client)
+    {
+        var rooms = new List<GTAChatRoom>();
+        client.RoomAdded += rooms.Add;
+        client.Connect();
+        return rooms;
     }
 
     /// <summary>

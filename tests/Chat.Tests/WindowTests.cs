@@ -167,7 +167,7 @@ public class WindowTests
             Ui.Field<ToolStripMenuItem>(window.Form, "tsmiFlashing").PerformClick();
             Assert.True(MainForm.EnableFlashing && MainForm.ChatSettings.Flashing);
             var bob = server.Client("bob", "bob1");
-            var bobRoom = BobInGeneral(bob);
+            var bobRoom = ServerHost.Connect(bob)[0];
             var room = RoomControl(window.Form, "Общая").Room;
             var errors = NativeErrors.Capture(() =>
             {
@@ -204,14 +204,6 @@ public class WindowTests
         }
     }
 
-    private static GTAChatRoom BobInGeneral(GTAChatClient bob)
-    {
-        GTAChatRoom room = null;
-        bob.RoomAdded += r => room = room ?? r;
-        bob.Connect();
-        return room;
-    }
-
     [Fact]
     public void OnlyOwnMessagesCanBeRemovedOutsideAdminModeAndARemovalLeavesTheRoom()
     {
@@ -220,7 +212,7 @@ public class WindowTests
         {
             Connected(window, "alice", "alice1");
             var bob = server.Client("bob", "bob1");
-            BobInGeneral(bob).SendFormatedMsg("from bob");
+            ServerHost.Connect(bob)[0].SendFormatedMsg("from bob");
             var control = RoomControl(window.Form, "Общая");
             control.Room.SendFormatedMsg("from alice");
             Ui.Until(() => control.cmMessages.Controls.OfType<ChatMessageItem>().Count() == 2);
