@@ -31,7 +31,7 @@ namespace GTFramework
 		public static byte[] Decrypt(byte[] data, string password)
 		{
 			using (var s = new BinaryReader(InternalDecrypt(data, password)))
-				return s.ReadBytes((int)s.BaseStream.Length);
+				return s.ReadBytes(data.Length);
 		}
 		public static string Decrypt(string data, string password)
 		{

@@ -48,7 +48,7 @@ namespace GTFramework
 		}
 		public void Save(string FileName = "Settings.config")
 		{
-			var SR = XmlSerializer.FromTypes(new[] { GetType() }).First();
+			var SR = new XmlSerializer(GetType());
 			try
 			{
 				using (FileStream s = new FileStream(FileName, FileMode.Create, FileAccess.Write))
@@ -64,8 +64,10 @@ namespace GTFramework
 
 		public static Settings Load(string FileName = "Settings.config")
 		{
+			if (!File.Exists(FileName))
+				return new Settings();
 			XmlSerializer xs = new XmlSerializer(typeof(Settings));
-			using (FileStream s = new FileStream(FileName, FileMode.OpenOrCreate, FileAccess.Read))
+			using (FileStream s = new FileStream(FileName, FileMode.Open, FileAccess.Read))
 				return (Settings)xs.Deserialize(s);
 		}
 	}

@@ -39,6 +39,13 @@ public class WindowTests
             Assert.Contains(main.DropDownItems.OfType<ToolStripSeparator>(), s => !s.IsDisposed);
             Assert.Equal("Администрирование: комнаты", main.DropDownItems.Cast<ToolStripItem>().Last().Text);
             Assert.Equal("alice", Ui.Field<TextBox>(window.Form, "tbLogin").Text);
+
+            // a first start, with no settings file yet, starts on the defaults and leaves no empty file behind
+            Environment.CurrentDirectory = Ui.NewFolder();
+            Ui.Call(typeof(LanteRex.Program), "loadSettings");
+            Assert.Null(((GT_ChatSettings)Settings.Default).CurrentAddress);
+            Assert.Equal(30, Settings.Load("GT_ChatSettings").Delay);
+            Assert.False(File.Exists("GT_ChatSettings"));
         }
     }
 
@@ -130,6 +137,7 @@ public class WindowTests
             }
             var file = File.ReadAllText(Path.Combine(folder, "GT_ChatSettings"));
             Assert.DoesNotContain("alice1", file);
+            Assert.Equal(new byte[] { 1, 2, 3 }, Crypt.Decrypt(Crypt.Encrypt(new byte[] { 1, 2, 3 }, "key"), "key"));
             var saved = GT_ChatSettings.LoadChatSettings(Path.Combine(folder, "GT_ChatSettings"));
             Assert.Equal("alice", saved.Login);
             Assert.Equal("alice1", saved.Password);

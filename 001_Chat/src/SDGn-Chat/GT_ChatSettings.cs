@@ -178,8 +178,10 @@ namespace LanteRex
         }
         public static GT_ChatSettings LoadChatSettings(string fileName = "Settings.config")
         {
-            var ser = XmlSerializer.FromTypes(new[] { typeof(GT_ChatSettings) }).First();
-            using (var stream = new System.IO.FileStream(fileName, FileMode.OpenOrCreate, FileAccess.Read))
+            if (!File.Exists(fileName))
+                return new GT_ChatSettings();
+            var ser = new XmlSerializer(typeof(GT_ChatSettings));
+            using (var stream = new System.IO.FileStream(fileName, FileMode.Open, FileAccess.Read))
             {
                 return (GT_ChatSettings)ser.Deserialize(stream);
             }
