@@ -54,7 +54,14 @@ public class RoomViewTests
             Ui.ClickText(item.tbMessage, "http://x.y/z");
             Ui.ClickText(item.tbMessage, "tiker:ABC");
             Ui.ClickText(item.tbMessage, "quoted");
-            Assert.Equal(new[] { "http://x.y/z (http://http://x.y/z)", "tiker:ABC (tiker:ABC)" }, clicked);
+            Assert.Equal(new[] { "http://x.y/z (http://x.y/z)", "tiker:ABC (tiker:ABC)" }, clicked);
+
+            // text put in front of a link moves the link with it
+            item.tbMessage.Select(0, 0);
+            item.tbMessage.SelectedText = "> an earlier line\n";
+            Ui.ClickText(item.tbMessage, "http://x.y/z");
+            Assert.Equal("http://x.y/z (http://x.y/z)", clicked.Last());
+            Assert.Equal(3, clicked.Count);
         }
     }
 
@@ -158,7 +165,7 @@ public class RoomViewTests
     public void QuotingCopyingAndClickingASenderTakeTheMessageWithoutItsLinks()
     {
         var room = new GTAChatRoom(Ui.NewClient(), "room");
-        room.Add(new[] { Record(1, "bob", "read http://example.com/a now") });
+        room.Add(new[] { Record(1, "bob", "read http://example.com/a now"), Record(2, "carol", "&#x1F600; hi") });
         var control = new ChatRoomControl();
         using (Show(control))
         {
@@ -174,6 +181,13 @@ public class RoomViewTests
             Clipboard.Clear();
             Ui.Call(item, "TBMessage_KeyDown", item.tbMessage, new KeyEventArgs(Keys.Control | Keys.C));
             Ui.Until(() => Clipboard.GetText() == "read [...] now", 5);
+
+            // a right click on the other message's sender makes the menu act on that message
+            var other = Item(control, "&#x1F600; hi");
+            Ui.Call(Ui.Field<Label>(other, "lSender"), "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, 1, 1, 0));
+            Assert.Same(other, control.cmMessages.CMS_Operating.Tag);
+            Ui.Call(other, "TBMessage_KeyDown", other.tbMessage, new KeyEventArgs(Keys.Control | Keys.C));
+            Ui.Until(() => Clipboard.GetText() == "[...][...] hi", 5);
         }
     }
 }

@@ -329,7 +329,14 @@ public class WindowTests
         Settings.Default = new Settings { UpdateFile = Path.Combine(folder, "99.0.0.0.zip") };
         Assert.False((bool)Ui.Call(typeof(LanteRex.Program), "update"));
         File.WriteAllText(Settings.Default.UpdateFile, "");
+        var log = new NLog.Targets.MemoryTarget { Layout = "${message}" };
+        NLog.Config.SimpleConfigurator.ConfigureForTargetLogging(log, NLog.LogLevel.Debug);
         Assert.True((bool)Ui.Call(typeof(LanteRex.Program), "update"));
+        NLog.LogManager.Configuration = null;
+        // the patch folder is named by the version beside the exe, where the next check looks for it
+        Assert.Contains("Check existance of " + Path.Combine(Application.StartupPath, "patch_99.0.0.0", "Main.exe"), log.Logs);
+        Assert.Contains("arguments \"99.0.0.0\" /C md \"" + Application.StartupPath + "\\patch_99.0.0.0\" 1> %temp%\\upd_sdgcht.log 2>&1 && \""
+            + Settings.Default.UpdateFile + "\" \"99.0.0.0\" \"patch_99.0.0.0\" \"" + Application.StartupPath + "\"", log.Logs);
         Settings.Default.UpdateFile = Path.Combine(folder, "0.1.zip");
         File.WriteAllText(Settings.Default.UpdateFile, "");
         Assert.False((bool)Ui.Call(typeof(LanteRex.Program), "update"));

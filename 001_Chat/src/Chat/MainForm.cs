@@ -440,7 +440,7 @@ namespace LanteRex
         /// </summary>
         private TabPage GetTabByLocation(Point location)
         {
-            for (int i = tcRooms.TabPages.Count, j = 1; j < i; j++)
+            for (int i = tcRooms.TabPages.Count, j = 0; j < i; j++)
             {
                 Rectangle tr = tcRooms.GetTabRect(j);
                 if (tr.Bottom > location.Y && tr.Top < location.Y && tr.Left < location.X && tr.Right > location.X)

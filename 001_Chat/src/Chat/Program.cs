@@ -85,9 +85,10 @@ namespace LanteRex
                     }
                     _logger.Info("Updating from {0} using {1}", v, Settings.Default.UpdateFile);
                     _logger.Debug("Preparing FPatcher..");
-                    var arguments = string.Format("\"{0}\" /C md \"%~dp0%\\patch_{0}\" 1> %temp%\\upd_sdgcht.log 2>&1 && %~dp0%\\{1} \"{0}\" \"patch_{0}\" \"%~dp0%\"",
-                            Settings.Default.UpdateFile,
-                            Settings.Default.UpdateFile);
+                    var arguments = string.Format("\"{0}\" /C md \"{2}\\patch_{0}\" 1> %temp%\\upd_sdgcht.log 2>&1 && \"{1}\" \"{0}\" \"patch_{0}\" \"{2}\"",
+                            v,
+                            updateFile.FullName,
+                            Application.StartupPath);
 
                     _logger.Debug("arguments {0}", arguments);
                     Process p = new Process{
@@ -111,7 +112,7 @@ namespace LanteRex
         [MethodImpl(MethodImplOptions.NoInlining)]
         static bool checkUpdateAttempts(Version version)
         {
-            FileInfo mainFile = new FileInfo(String.Concat("\\patch_", version, "\\Main.exe"));
+            FileInfo mainFile = new FileInfo(Path.Combine(Application.StartupPath, "patch_" + version, "Main.exe"));
             _logger.Debug("Check existance of {0}", mainFile.FullName);
             if (!mainFile.Exists)
             {

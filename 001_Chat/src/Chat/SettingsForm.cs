@@ -37,7 +37,7 @@ namespace LanteRex
                 MainForm.ChatSettings.Formater.Save();
                 base.Close();
             }
-            catch
+            catch (FormatException)
             {
                 MessageBox.Show("Введенный формат времени не верен", "Формат не верен", MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }

@@ -43,7 +43,7 @@ namespace LanteRex
                 rv = rv.Remove(mm.Index, mm.Length);
                 int recalOff = mm.Length - 8;
                 rv = rv.Insert(mm.Index, Constants.ReplaceMark);
-                rv = rv.Insert(mm.Index - recalOff, Constants.ReplaceMark);
+                rv = rv.Insert(Math.Max(0, mm.Index - recalOff), Constants.ReplaceMark);
             }
 
 

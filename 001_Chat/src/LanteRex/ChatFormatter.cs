@@ -270,12 +270,12 @@ namespace LanteRex
         {
             chat.ReadOnly = false;
 
-            var init_pos = 0;
+            var init_pos = chat.TextLength;
             var prev = DefaultTextFont;
 
             var matches = rexexParser.Matches(record.Text);
             var prev_match = 0;
-            var offset = 0;
+            var offset = init_pos;
             var sb = new StringBuilder(500);
           
     
@@ -303,7 +303,7 @@ namespace LanteRex
                     }
                     else
                     {
-                        chat.InsertLink(m.Value, (m.Value.StartsWith("tiker:") ? "" : "http://") + m.Value + "", offset + (chat.TextLength - init_pos));
+                        chat.InsertLink(m.Value, m.Value, offset + (chat.TextLength - init_pos));
                         prev_match += m.Value.Length;
                     }
 
@@ -348,7 +348,7 @@ namespace LanteRex
 
 
                  var end_index = chat.Find(new[] { '%' }, start_index + 1, i);
-                 while (end_index > 0 && getMatch(matches, end_index) != null)
+                 while (end_index > 0 && getMatch(matches, end_index - offset) != null)
                      end_index = chat.Find(new[] { '%' }, end_index + 1, offset + end_text);
          
 

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace MIROVIA.Chat.Controls
@@ -60,7 +61,7 @@ namespace MIROVIA.Chat.Controls
         public ChatMessageItem()
         {
             InitializeComponent();
-            foreach (Control c in Controls)
+            foreach (Control c in Controls.Cast<Control>().Concat(pHeader.Controls.Cast<Control>()))
                 c.MouseDown += c_MouseDown;
 			this.tbMessage.MouseWheel += TBMessage_MouseWheel;
         }

@@ -37,7 +37,7 @@ namespace MIROVIA.Chat.Controls
         {
             Select(position, 0);
             var link = new Link { Start = position, Length = text.Length, LinkText = text + " (" + hyperlink + ")", TextFont = SelectionFont ?? Font, TextColor = SelectionColor };
-            base.SelectedText = text;
+            SelectedText = text;
             Select(position, text.Length);
             SelectionColor = Color.Blue;
             SelectionFont = new Font(link.TextFont, link.TextFont.Style | FontStyle.Underline);
@@ -46,7 +46,8 @@ namespace MIROVIA.Chat.Controls
         }
 
         /// <summary>
-        ///     Текст, вставленный сразу за ссылкой, получает оформление, что было до ссылки
+        ///     Текст, вставленный сразу за ссылкой, получает оформление, что было до ссылки;
+        ///     ссылки после заменённого текста сдвигаются вместе с ним
         /// </summary>
         public override string SelectedText
         {
@@ -54,7 +55,11 @@ namespace MIROVIA.Chat.Controls
             set
             {
                 var start = SelectionStart;
+                var end = start + SelectionLength;
+                var length = TextLength;
                 base.SelectedText = value;
+                foreach (var moved in _links.Where(l => l.Start >= end))
+                    moved.Start += TextLength - length;
                 var link = _links.FirstOrDefault(l => l.Start + l.Length == start);
                 if (link == null || string.IsNullOrEmpty(value))
                     return;

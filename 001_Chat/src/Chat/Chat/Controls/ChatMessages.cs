@@ -48,6 +48,8 @@ namespace MIROVIA.Chat.Controls
                 // сохраняем первый элемент, если он был
                 var firstElement = Controls.Count>0 ? Controls[0] : null;
 
+                foreach (var item in Controls.OfType<ChatMessageItem>().Where(c => c != firstElement).ToList())
+                    item.Dispose();
                 Controls.Clear();
 
                 // добавляем его обратно..
@@ -376,7 +378,13 @@ namespace MIROVIA.Chat.Controls
             ThreadPool.QueueUserWorkItem(o =>
                 {
                     Thread.Sleep(200);
-                    BeginInvoke(new Action<object>(copy), txt);
+                    try
+                    {
+                        BeginInvoke(new Action<object>(copy), txt);
+                    }
+                    catch (InvalidOperationException)
+                    {
+                    }
                 });
                 
         }

@@ -161,6 +161,8 @@ namespace MIROVIA.Chat.Controls
         private void chatRoom_Disposed(object sender, EventArgs e)
         {
             ChatFormatter.Changed -= formaterHandler;
+            if (_room != null)
+                _room.RecordsAdded -= value_RecordAdded;
         }
 
         private void formaterHandler()
@@ -425,7 +427,7 @@ namespace MIROVIA.Chat.Controls
                              : (DateTime.Now.Date).AddHours(23.9);
                 this._room.Synchronize(this._since.Value, to, 1000);
                 this.llLoadHistory.Text = string.Format(
-                    @"Load history ({0} to {1} on {2})",
+                    @"{0} ({1} to {2})",
                     "Load history", this._since.Value, to);
             }
             finally
