@@ -1,5 +1,5 @@
 // Stand-in for the runtime start-up of the code protector that the shipped program was built with
-// (called from EntryPoint in 001_Chat/src/Chat/an.cs). That runtime is not part of this source; this does nothing.
+// (called from EntryPoint in src/EntryPoint.cs). That runtime is not part of this source; this does nothing.
 namespace t3R0VhU5TW9Obq9YIr
 {
     internal static class vLsJ6tbQR5t68DrceJ
