@@ -348,13 +348,13 @@ namespace LanteRex
 
         private void applyFromSettings(GTAChatRoom obj, TabPage p)
         {
-            GT_ChatSettings.RoomWnd rrr = ChatSettings.Rooms.FirstOrDefault(rrr1 => rrr1.RoomName == obj.RoomName);
+            GT_ChatSettings.RoomWnd roomWnd = ChatSettings.Rooms.FirstOrDefault(r => r.RoomName == obj.RoomName);
 
-            if (rrr != null)
+            if (roomWnd != null)
             {
                 SimpleForm sf = unRoom(p);
-                rrr.Apply(sf);
-                ChatSettings.Rooms.Remove(rrr);
+                roomWnd.Apply(sf);
+                ChatSettings.Rooms.Remove(roomWnd);
             }
         }
 
@@ -512,8 +512,8 @@ namespace LanteRex
                 if (s_tikersList.Any(z => (IntPtr) ta.WindowPtr == z.WindowPtr))
                     return;
                 string c = ta.WindowCaption;
-                bool lgn = s_avnames.Any(d => c.Contains(d)) || (c != "")&&c.ToUpper().Equals(c);
-                if (ta.WindowKind == LinkedWindowType.Default && !lgn && !String.IsNullOrEmpty(c))
+                bool acceptsTiker = s_avnames.Any(d => c.Contains(d)) || (c != "")&&c.ToUpper().Equals(c);
+                if (ta.WindowKind == LinkedWindowType.Default && !acceptsTiker && !String.IsNullOrEmpty(c))
                 {
                     MessageBox.Show(string.Format(
                         Resources.Str_CannotSetTiker,

@@ -24,7 +24,7 @@ namespace LanteRex
         private XmlColor timeColor;
         private XmlColor bgColor;
         private XmlFont quoteFont;
-        private XmlColor quoteTextFont;
+        private XmlColor quoteTextColor;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public SettingsWraper()
@@ -433,12 +433,12 @@ namespace LanteRex
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return this.quoteTextFont;
+                return this.quoteTextColor;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.quoteTextFont = value;
+                this.quoteTextColor = value;
             }
         }
 

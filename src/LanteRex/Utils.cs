@@ -31,9 +31,9 @@ namespace LanteRex
             rv = urlRx.Replace(rv, Constants.ReplaceMark);
 
 
-            var urlRx1 = new Regex(@"(\bgoo\.gl\/[^\s]*)\b");
+            var shortUrlRx = new Regex(@"(\bgoo\.gl\/[^\s]*)\b");
 
-            rv = urlRx1.Replace(rv, Constants.ReplaceMark);
+            rv = shortUrlRx.Replace(rv, Constants.ReplaceMark);
             // remove emojis
             var emojiRx = new Regex(@"(&#x[0-9A-Fa-f]+;)");
             foreach (

@@ -29,17 +29,17 @@ namespace LanteRex.States
         {
             get
             {
-                return _toolTipText + new string('.', dotsCount);
+                return _labelText + new string('.', dotsCount);
             }
             protected set
             {
-                _toolTipText = value;
+                _labelText = value;
             }
         }
 
         private string _buttonText;
         private int dotsCount;
-        private string _toolTipText;
+        private string _labelText;
 
         protected Exception ConnectingError { get; set; }
 

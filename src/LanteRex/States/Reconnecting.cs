@@ -28,7 +28,7 @@ namespace LanteRex.States
 
         }
 
-        private string _buttonText1, _labelText;
+        private string _buttonText, _labelText;
 
         private TimeSpan _reconnectionTime;
 
@@ -42,11 +42,11 @@ namespace LanteRex.States
         {
             get
             {
-                return _buttonText1 + (getReconnSeconds() > 0 ? getReconnSeconds().ToString() : "");
+                return _buttonText + (getReconnSeconds() > 0 ? getReconnSeconds().ToString() : "");
             }
             protected set
             {
-                _buttonText1 = value;
+                _buttonText = value;
             }
         }
         public override string LabelText

@@ -87,14 +87,14 @@ namespace MIROVIA.Chat.Controls
 		{
 			if (this.Parent is FlowLayoutPanel)
 			{
-				var Prnt = this.Parent as FlowLayoutPanel;
+				var panel = this.Parent as FlowLayoutPanel;
 
-				int Ln = 60 * Math.Abs(e.Delta / 60);
-				Ln = e.Delta < 0 ? Ln : -Ln;
+				int step = 60 * Math.Abs(e.Delta / 60);
+				step = e.Delta < 0 ? step : -step;
 
-				if (Prnt.VerticalScroll.Value + Ln >= 0 && Prnt.VerticalScroll.Value + Ln < Prnt.VerticalScroll.Maximum)
+				if (panel.VerticalScroll.Value + step >= 0 && panel.VerticalScroll.Value + step < panel.VerticalScroll.Maximum)
 				{
-					Prnt.VerticalScroll.Value += Ln;
+					panel.VerticalScroll.Value += step;
 				}
 			}
 		}
