@@ -509,7 +509,7 @@ namespace LanteRex
 
                 TikerArgs ta = new TikerArgs(pt);
 
-                if (s_tikersList.Any(z => (IntPtr) ta.WindowPtr == z.WindowPtr))
+                if (s_tikersList.Any(z => ta.WindowPtr == z.WindowPtr))
                     return;
                 string c = ta.WindowCaption;
                 bool acceptsTiker = s_avnames.Any(d => c.Contains(d)) || (c != "")&&c.ToUpper().Equals(c);

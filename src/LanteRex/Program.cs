@@ -136,7 +136,7 @@ namespace LanteRex
             try
             {
                 _logger.Debug("Loading settings...");
-                GTFramework.Settings.Default = (GTFramework.Settings)GT_ChatSettings.LoadChatSettings(GTFramework.Settings.Default.SettingsPath);
+                GTFramework.Settings.Default = GT_ChatSettings.LoadChatSettings(GTFramework.Settings.Default.SettingsPath);
                 _logger.Debug("Settings loaded");
             }
             catch (Exception e)

@@ -33,7 +33,7 @@ namespace LanteRex
         {
             try
             {
-                string str = string.Format(MainForm.ChatSettings.Formater.TimeFormat, DateTime.Now);
+                string.Format(MainForm.ChatSettings.Formater.TimeFormat, DateTime.Now);
                 MainForm.ChatSettings.Formater.Save();
                 base.Close();
             }
@@ -56,7 +56,6 @@ namespace LanteRex
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void InitializeComponent()
         {
-            new ComponentResourceManager(typeof(SettingsForm));
             this.propertyGrid1 = new PropertyGrid();
             this.button1 = new Button();
             this.SuspendLayout();
@@ -64,20 +63,20 @@ namespace LanteRex
             this.propertyGrid1.HelpVisible = false;
             this.propertyGrid1.Location = new Point(0, 0);
             this.propertyGrid1.Name = "propertyGrid1";
-            this.propertyGrid1.Size = new Size(0x11e, 320);
+            this.propertyGrid1.Size = new Size(286, 320);
             this.propertyGrid1.TabIndex = 0;
             this.propertyGrid1.ToolbarVisible = false;
             this.button1.Dock = DockStyle.Bottom;
             this.button1.Location = new Point(0, 320);
             this.button1.Name = "button1";
-            this.button1.Size = new Size(0x11e, 0x32);
+            this.button1.Size = new Size(286, 50);
             this.button1.TabIndex = 1;
             this.button1.Text = "Применить";
             this.button1.UseVisualStyleBackColor = true;
             this.button1.Click += new EventHandler(this.button1_Click);
             base.AutoScaleDimensions = new SizeF(6f, 13f);
             base.AutoScaleMode = AutoScaleMode.Font;
-            base.ClientSize = new Size(0x11e, 370);
+            base.ClientSize = new Size(286, 370);
             base.Controls.Add(this.propertyGrid1);
             base.Controls.Add(this.button1);
             base.FormBorderStyle = FormBorderStyle.FixedDialog;

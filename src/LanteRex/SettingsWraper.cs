@@ -34,14 +34,14 @@ namespace LanteRex
             this.LoginFont = new XmlFont(ChatFormatter.LoginFont);
             this.DefaultTextFont = new XmlFont(ChatFormatter.DefaultTextFont);
             this.TimeFont = new XmlFont(ChatFormatter.TimeFont);
-            this.QuoteColor = (XmlColor) ChatFormatter.QuoteColor;
+            this.QuoteColor = ChatFormatter.QuoteColor;
             this.TimeLag = ChatFormatter.TimeLag;
             this.LoginColor = ChatFormatter.LoginColor;
             this.DefaultTextColor = ChatFormatter.DefaultTextColor;
             this.TimeColor = ChatFormatter.TimeColor;
-            this.QuoteTextColor = (XmlColor) ChatFormatter.QuoteTextColor;
+            this.QuoteTextColor = ChatFormatter.QuoteTextColor;
             this.QuoteFont = new XmlFont(ChatFormatter.QuoteTextFont);
-            this._BGColor = (XmlColor) ChatFormatter.BGColor;
+            this._BGColor = ChatFormatter.BGColor;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -52,12 +52,12 @@ namespace LanteRex
             ChatFormatter.LoginFont = this.LoginFont.ToFont();
             ChatFormatter.DefaultTextFont = this.DefaultTextFont.ToFont();
             ChatFormatter.TimeFont = this.TimeFont.ToFont();
-            ChatFormatter.QuoteColor = (Color) this.QuoteColor;
+            ChatFormatter.QuoteColor = this.QuoteColor;
             ChatFormatter.TimeLag = this.TimeLag;
             ChatFormatter.LoginColor = this.LoginColor;
             ChatFormatter.DefaultTextColor = this.DefaultTextColor;
             ChatFormatter.TimeColor = this.TimeColor;
-            ChatFormatter.QuoteTextColor = (Color) this.QuoteTextColor;
+            ChatFormatter.QuoteTextColor = this.QuoteTextColor;
             ChatFormatter.QuoteTextFont = this.QuoteFont.ToFont();
             ChatFormatter.BGColor = this.BGColor;
             ChatFormatter.OnChanged();
@@ -159,12 +159,12 @@ namespace LanteRex
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return (Color) this._LoginColor;
+                return this._LoginColor;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this._LoginColor = (XmlColor) value;
+                this._LoginColor = value;
             }
         }
 
@@ -234,12 +234,12 @@ namespace LanteRex
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return (Color) this.QuoteColor;
+                return this.QuoteColor;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.QuoteColor = (XmlColor) value;
+                this.QuoteColor = value;
             }
         }
 
@@ -313,12 +313,12 @@ namespace LanteRex
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return (Color) this._DefaultTextColor;
+                return this._DefaultTextColor;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this._DefaultTextColor = (XmlColor) value;
+                this._DefaultTextColor = value;
             }
         }
 
@@ -358,12 +358,12 @@ namespace LanteRex
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return (Color) this._TimeColor;
+                return this._TimeColor;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this._TimeColor = (XmlColor) value;
+                this._TimeColor = value;
             }
         }
 
@@ -388,12 +388,12 @@ namespace LanteRex
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return (Color) this._BGColor;
+                return this._BGColor;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this._BGColor = (XmlColor) value;
+                this._BGColor = value;
             }
         }
 
@@ -448,12 +448,12 @@ namespace LanteRex
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return (Color) this.QuoteTextColor;
+                return this.QuoteTextColor;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.QuoteTextColor = (XmlColor) value;
+                this.QuoteTextColor = value;
             }
         }
     }

@@ -37,7 +37,7 @@ namespace LanteRex
             // remove emojis
             var emojiRx = new Regex(@"(&#x[0-9A-Fa-f]+;)");
             foreach (
-                Match mm in Enumerable.Reverse(Enumerable.ToArray(Enumerable.OfType<Match>(emojiRx.Matches(rv))))
+                Match mm in emojiRx.Matches(rv).OfType<Match>().Reverse()
                 )
             {
                 rv = rv.Remove(mm.Index, mm.Length);

@@ -95,7 +95,6 @@ namespace LanteRex.States
         {
             if (_cs.IsCancellationRequested)
                 return;
-            var ex = t.Exception;
             if (ConnectingError == null)
                 MainForm.MainFormInstance.CurrentState = new Connected();
             else

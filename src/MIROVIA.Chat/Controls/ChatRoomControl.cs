@@ -315,7 +315,7 @@ namespace MIROVIA.Chat.Controls
         private void fitMessagesHeight()
         {
             var preffered = this.tbMessage.GetPreferredSize(new Size(this.tbMessage.Width, int.MaxValue));
-            var newHeight = (int)Math.Min(this.Height/3f,(float)Math.Max(preffered.Height, 50));
+            var newHeight = (int)Math.Min(this.Height/3f, Math.Max(preffered.Height, 50));
             this.tbMessage.Height = newHeight;
         }
         #region Find
