@@ -136,7 +136,7 @@ namespace LanteRex
         {
 
             Rooms = new List<RoomWnd>();
-            SendKeys = Keys.LButton | Keys.MButton | Keys.Back | Keys.Control;
+            SendKeys = Keys.Control | Keys.Enter;
             Formater = new SettingsWraper();
 
             BackupServers = new string[] {};

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows.Forms;
 
 using LanteRex;
-using LanteRex;
 using System.Threading;
 
 namespace MIROVIA.Chat.Controls
