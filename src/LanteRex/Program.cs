@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows.Forms;
 using System.IO;
 using GTFramework;
-using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Configuration;
 using NLog;
@@ -16,7 +15,6 @@ namespace LanteRex
     {
         static readonly Logger _logger = LogManager.GetLogger("LanteRex.Program");
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static bool shouldUpdate(Version version)
         {
             _logger.Debug("Checking shouldUpdate {0}, current {1}", version, 
@@ -24,7 +22,7 @@ namespace LanteRex
             return version > System.Reflection.Assembly.GetEntryAssembly().GetName().Version;
         }
 
-        [STAThread, MethodImpl(MethodImplOptions.NoInlining)]
+        [STAThread]
         internal static void Main()
         {
             AppDomain.CurrentDomain.UnhandledException += CurrentDomain_UnhandledException;
@@ -48,21 +46,18 @@ namespace LanteRex
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         static void CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs e)
         {
             _logger.FatalException("UnhandledException:", e.ExceptionObject as Exception);
             LogManager.Flush();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         static void Application_ThreadException(object sender, ThreadExceptionEventArgs e)
         {
             _logger.Warn(e.Exception);
         }
 
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         static bool update()
         {
             try
@@ -109,7 +104,6 @@ namespace LanteRex
             return false;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         static bool checkUpdateAttempts(Version version)
         {
             FileInfo mainFile = new FileInfo(Path.Combine(Application.StartupPath, "patch_" + version, "Main.exe"));
@@ -130,7 +124,6 @@ namespace LanteRex
             return false;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         static void loadSettings()
         {
             try
@@ -146,7 +139,6 @@ namespace LanteRex
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void Update()
         {
             update();

@@ -4,7 +4,6 @@ namespace LanteRex
     using System.ComponentModel;
     using System.Drawing;
     using System.Reflection;
-    using System.Runtime.CompilerServices;
     using System.Security.Cryptography;
     using System.Windows.Forms;
     using System.Xml.Serialization;
@@ -15,20 +14,17 @@ namespace LanteRex
         private PropertyGrid propertyGrid1;
         private Button button1;
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public SettingsForm()
         {
             this.InitializeComponent();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void SettingsForm_Load(object sender, EventArgs e)
         {
             this.propertyGrid1.SelectedObject = MainForm.ChatSettings.Formater;
             base.Icon = Icon.ExtractAssociatedIcon(Assembly.GetEntryAssembly().Location);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void button1_Click(object sender, EventArgs e)
         {
             try
@@ -43,7 +39,6 @@ namespace LanteRex
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void Dispose(bool disposing)
         {
             if (disposing && (this.components != null))
@@ -53,7 +48,6 @@ namespace LanteRex
             base.Dispose(disposing);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void InitializeComponent()
         {
             this.propertyGrid1 = new PropertyGrid();

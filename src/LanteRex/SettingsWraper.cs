@@ -5,7 +5,6 @@ namespace LanteRex
     using System;
     using System.ComponentModel;
     using System.Drawing;
-    using System.Runtime.CompilerServices;
     using System.Windows.Forms;
     using System.Xml.Serialization;
 
@@ -26,7 +25,6 @@ namespace LanteRex
         private XmlFont quoteFont;
         private XmlColor quoteTextColor;
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public SettingsWraper()
         {
             this.ShowTime = ChatFormatter.ShowTime;
@@ -44,7 +42,6 @@ namespace LanteRex
             this._BGColor = ChatFormatter.BGColor;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void Save()
         {
             ChatFormatter.ShowTime = this.ShowTime;
@@ -66,12 +63,10 @@ namespace LanteRex
         [Category("Сообщение"), TypeConverter(typeof(BooleanConverter)), DisplayName("Отображение времени")]
         public bool ShowTime
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return this.showTime;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 this.showTime = value;
@@ -81,12 +76,10 @@ namespace LanteRex
         [DisplayName("Формат времени"), Category("Сообщение")]
         public string TimeFormat
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return this.timeFormat;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 this.timeFormat = value;
@@ -96,12 +89,10 @@ namespace LanteRex
         [Browsable(false)]
         public XmlFont TimeFont
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return this.timeFont;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 this.timeFont = value;
@@ -111,12 +102,10 @@ namespace LanteRex
         [DisplayName("Шрифт времени"), Category("Сообщение"), XmlIgnore]
         public Font _TimeFont
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return this.TimeFont.ToFont();
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 this.TimeFont = new XmlFont(value);
@@ -126,12 +115,10 @@ namespace LanteRex
         [Browsable(false)]
         public XmlFont LoginFont
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return this.loginFont;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 this.loginFont = value;
@@ -141,12 +128,10 @@ namespace LanteRex
         [DisplayName("Шрифт логина"), XmlIgnore, Category("Сообщение")]
         public Font _LoginFont
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return this.LoginFont.ToFont();
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 this.LoginFont = new XmlFont(value);
@@ -156,12 +141,10 @@ namespace LanteRex
         [XmlIgnore, Category("Сообщение"), DisplayName("Цвет логина")]
         public Color LoginColor
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return this._LoginColor;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 this._LoginColor = value;
@@ -171,12 +154,10 @@ namespace LanteRex
         [Browsable(false)]
         public XmlColor _LoginColor
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return this.loginColor;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 this.loginColor = value;
@@ -186,12 +167,10 @@ namespace LanteRex
         [Browsable(false)]
         public XmlFont DefaultTextFont
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return this.defaultTextFont;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 this.defaultTextFont = value;
@@ -201,12 +180,10 @@ namespace LanteRex
         [Category("Сообщение"), DisplayName("Шрифт тектса"), XmlIgnore]
         public Font _DefaultTextFont
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return this.DefaultTextFont.ToFont();
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 this.DefaultTextFont = new XmlFont(value);
@@ -216,12 +193,10 @@ namespace LanteRex
         [Browsable(false)]
         public XmlColor QuoteColor
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return this.quoteColor;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 this.quoteColor = value;
@@ -231,12 +206,10 @@ namespace LanteRex
         [Category("Сообщение"), XmlIgnore, DisplayName("Цвет фона цитаты")]
         public Color _QuoteColor
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return this.QuoteColor;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 this.QuoteColor = value;
@@ -246,12 +219,10 @@ namespace LanteRex
         [XmlIgnore, Category("Подключение"), DisplayName("Смещение времени")]
         public TimeSpan TimeLag
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return this.timeLag;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 this.timeLag = value;
@@ -261,12 +232,10 @@ namespace LanteRex
         [Browsable(false)]
         public string TimeLagString
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return this.TimeLag.ToString();
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 this.TimeLag = TimeSpan.Parse(value);
@@ -276,12 +245,10 @@ namespace LanteRex
         [DisplayName("Удаленная точка"), Category("Подключение"), XmlIgnore]
         public string RemotePoint
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return MainForm.ChatSettings.CurrentAddress;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 if (value != null)
@@ -295,12 +262,10 @@ namespace LanteRex
         [DisplayName("Клавиши отправки сообщения"), Category("Сообщение"), TypeConverter(typeof(KeysConverter)), XmlIgnore]
         public Keys SendKeys
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return MainForm.ChatSettings.SendKeys;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 MainForm.ChatSettings.SendKeys = value;
@@ -310,12 +275,10 @@ namespace LanteRex
         [Category("Сообщение"), XmlIgnore, DisplayName("Цвет текста")]
         public Color DefaultTextColor
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return this._DefaultTextColor;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 this._DefaultTextColor = value;
@@ -325,12 +288,10 @@ namespace LanteRex
         [Browsable(false)]
         public XmlColor _DefaultTextColor
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return this.defaultTextColor;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 this.defaultTextColor = value;
@@ -340,12 +301,10 @@ namespace LanteRex
         [Browsable(false)]
         public XmlColor _TimeColor
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return this.timeColor;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 this.timeColor = value;
@@ -355,12 +314,10 @@ namespace LanteRex
         [XmlIgnore, Category("Сообщение"), DisplayName("Цвет времени")]
         public Color TimeColor
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return this._TimeColor;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 this._TimeColor = value;
@@ -370,12 +327,10 @@ namespace LanteRex
         [Browsable(false)]
         public XmlColor _BGColor
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return this.bgColor;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 this.bgColor = value;
@@ -385,12 +340,10 @@ namespace LanteRex
         [Category("Сообщение"), XmlIgnore, DisplayName("Фоновый цвет")]
         public Color BGColor
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return this._BGColor;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 this._BGColor = value;
@@ -400,12 +353,10 @@ namespace LanteRex
         [Browsable(false)]
         public XmlFont QuoteFont
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return this.quoteFont;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 this.quoteFont = value;
@@ -415,12 +366,10 @@ namespace LanteRex
         [Category("Сообщение"), DisplayName("Шрифт цитаты"), XmlIgnore]
         public Font _QuoteFont
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return this.QuoteFont.ToFont();
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 this.QuoteFont = new XmlFont(value);
@@ -430,12 +379,10 @@ namespace LanteRex
         [Browsable(false)]
         public XmlColor QuoteTextColor
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return this.quoteTextColor;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 this.quoteTextColor = value;
@@ -445,12 +392,10 @@ namespace LanteRex
         [XmlIgnore, Category("Сообщение"), DisplayName("Цвет текста цитаты")]
         public Color _QuoteTextColor
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return this.QuoteTextColor;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 this.QuoteTextColor = value;

@@ -14,7 +14,6 @@ namespace LanteRex
     internal static class Utils
     {
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static String ProcessText(String input)
         {
             var rv = input;

@@ -32,7 +32,6 @@ namespace LanteRex.States
 
         private TimeSpan _reconnectionTime;
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private int getReconnSeconds()
         {
             return (int)(_reconnectionTime - DateTime.Now.TimeOfDay).TotalSeconds;
@@ -107,7 +106,6 @@ namespace LanteRex.States
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void notifyFailedReconnection(Exception ex)
         {
             if (MainForm.MainFormInstance.InvokeRequired)
