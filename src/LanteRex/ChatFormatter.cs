@@ -298,7 +298,7 @@ namespace LanteRex
                     if (m.Value[0] == '=')
                     {
                         var mm = m.Value.Substring(1, m.Value.Length - 2).ToUpper();
-                        chat.InsertLink(mm, "http://google.com/search?q=" + mm + "", offset + (chat.TextLength - init_pos));
+                        chat.InsertLink(mm, "http://google.com/search?q=" + mm, offset + (chat.TextLength - init_pos));
                         prev_match += m.Value.Length;
                     }
                     else
